@@ -469,8 +469,8 @@ public class Princess : MonoBehaviour
 		{
 			if(CanRoll())
 			{
-				bool rollLeft = left;
-				bool rollRight = right;
+				bool rollLeft = left && !Mathf.Approximately(newScale.x, -1);
+				bool rollRight = right && !Mathf.Approximately(newScale.x, 1.0f);
 
 				if(rollLeft)
 				{
