@@ -44,7 +44,7 @@ public class GoTween : AbstractGoTween
 	private Vector3 mEnd;
 	private float mElapsed = -1f;
 
-	public GoTween(object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end, bool isRelative)
+	internal GoTween(object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 end, bool isRelative)
 	{
 		mTarget = target;
 		mDuration = duration;

@@ -66,7 +66,6 @@ namespace UnityEngine
 
 		public int positionCount => mPositions.Length;
 		public Color startColor { get; private set; }
-		public Color endColor { get; private set; }
 
 		public void SetVertexCount(int count)
 		{
@@ -83,7 +82,6 @@ namespace UnityEngine
 		public void SetColors(Color start, Color end)
 		{
 			startColor = start;
-			endColor = end;
 		}
 	}
 
@@ -156,12 +154,11 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		public float mass { get; set; } = 1f;
 
-		// A force acts for one fixed step of 0.02 s, the engine's default.
+		// A force on a mass of 1 acts for one fixed step of 0.02 s, the engine's default.
 		public void AddForce(Vector2 force)
 		{
-			velocity = velocity + force * (0.02f / mass);
+			velocity = velocity + force * 0.02f;
 		}
 	}
 }
