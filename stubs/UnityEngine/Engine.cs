@@ -29,9 +29,10 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			Time.frameCount++;
 			inFrame = true;
-			foreach(Rigidbody2D body in Live().SelectMany(go => go.mComponents.OfType<Rigidbody2D>()))
+			List<Component> components = Live().SelectMany(go => go.mComponents).ToList();
+			foreach(Rigidbody2D body in components.OfType<Rigidbody2D>())
 				body.transform.position += (Vector3)(body.velocity * deltaTime);
-			List<MonoBehaviour> behaviours = Live().SelectMany(go => go.mComponents.OfType<MonoBehaviour>()).ToList();
+			List<MonoBehaviour> behaviours = components.OfType<MonoBehaviour>().ToList();
 			foreach(MonoBehaviour behaviour in behaviours.Where(b => b.isActiveAndEnabled))
 				Awake(behaviour);
 			foreach(MonoBehaviour behaviour in behaviours.Where(b => b.isActiveAndEnabled && !b.mStarted))
