@@ -54,8 +54,7 @@ public class Hittable : MonoBehaviour {
 			hitTag = specialTag;
 			// Points from the hitter toward this object, so it can be used as a knockback
 			// direction.
-			hitDirection = this.transform.position - hitter.position;
-			hitDirection.Normalize();
+			hitDirection = (this.transform.position - hitter.position).normalized;
 			if(null != hit)
 			{
 				hit(attackId, hitter, hitDirection, specialTag);

@@ -914,6 +914,7 @@ public class PrincessActionSet : InControl.PlayerActionSet
 			Dash.AddDefaultBinding( InControl.Key.LeftShift );
 			Block.AddDefaultBinding( InControl.Key.RightShift );
 			Jump.AddDefaultBinding( InControl.Key.Space );
+			Attack.AddDefaultBinding( InControl.Key.A );
 			Projectile.AddDefaultBinding( InControl.Key.F );
 		}
 		else

@@ -10,7 +10,7 @@ namespace InControl
 {
 	public enum Key
 	{
-		LeftArrow, RightArrow, DownArrow, UpArrow, LeftShift, RightShift, Space, F
+		LeftArrow, RightArrow, DownArrow, UpArrow, LeftShift, RightShift, Space, F, A
 	}
 
 	public enum InputControlType

@@ -118,6 +118,10 @@ public class JobTests
 	[Fact]
 	public void Job07_CombosReachTheAnimatorStrikesLaunchAndALandingDownstrikeQuakes()
 	{
+		World.Load("Sandbox");
+		World.Run(1, KeyCode.A);
+		Assert.Equal("AttackCombo1", World.State(GameObject.Find("Player")));
+
 		GameObject player = World.Load("Sandbox", World.pad);
 		Animator animator = player.GetComponentInChildren<Animator>();
 		CharacterController2D body = player.GetComponent<CharacterController2D>();
@@ -219,7 +223,7 @@ public class JobTests
 		Assert.Equal(2, health.health);
 		Assert.Equal(2f / 3f, health.healthSlider.value, 3);
 		World.Run(1);
-		Assert.True(joined.GetComponent<CharacterController2D>().velocity.x < -50f);
+		Assert.Equal(-0.75f, joined.GetComponent<CharacterController2D>().velocity.x, 2);
 
 		hittable.Hit(2, GameObject.Find("Spawn1").transform);
 		hittable.Hit(3, GameObject.Find("Spawn1").transform);

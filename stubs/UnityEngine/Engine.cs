@@ -134,7 +134,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		Space, E, F, P, R, LeftArrow, RightArrow, UpArrow, DownArrow, LeftShift, RightShift
+		Space, A, E, F, P, R, LeftArrow, RightArrow, UpArrow, DownArrow, LeftShift, RightShift
 	}
 
 	// A held button: down or up only in the frame after the change is set.
