@@ -118,11 +118,11 @@ public class JobTests
 	[Fact]
 	public void Job07_CombosReachTheAnimatorStrikesLaunchAndALandingDownstrikeQuakes()
 	{
-		World.Load("Sandbox");
+		GameObject player = World.Load("Sandbox");
 		World.Run(1, KeyCode.A);
-		Assert.Equal("AttackCombo1", World.State(GameObject.Find("Player")));
+		Assert.Equal("AttackCombo1", World.State(player));
 
-		GameObject player = World.Load("Sandbox", World.pad);
+		player = World.Load("Sandbox", World.pad);
 		Animator animator = player.GetComponentInChildren<Animator>();
 		CharacterController2D body = player.GetComponent<CharacterController2D>();
 		World.Run(1, InputControlType.Action3);
