@@ -73,7 +73,7 @@ public class Lightning : MonoBehaviour {
 		for(int i = 0; i < numBolts; ++i)
 		{
 			// Create a line per bolt
-			GameObject obj = (GameObject)GameObject.Instantiate(lightningPrefab);
+			GameObject obj = GameObject.Instantiate(lightningPrefab);
 			LineRenderer lineRenderer = obj.GetComponent<LineRenderer>();
 
 			LightningLine line = new LightningLine();

@@ -62,7 +62,7 @@ public class MultiplayerJoinListener : MonoBehaviour {
 	/// </summary>
 	void SpawnNewPrincessWithDevice(InputDevice device, bool dummy = false)
 	{
-		GameObject newPrincessObj = (GameObject)Instantiate(princessPrefab.gameObject);
+		GameObject newPrincessObj = Instantiate(princessPrefab.gameObject);
 		Princess princess = newPrincessObj.GetComponent<Princess>();
 		newPrincessObj.transform.position = spawnPoints[mNextSpawnPoint].transform.position;
 		newPrincessObj.transform.localScale = spawnPoints[mNextSpawnPoint].transform.localScale;

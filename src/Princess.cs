@@ -781,7 +781,7 @@ public class Princess : MonoBehaviour
 
 		FXGenerator.generator.GenerateLightning(this.transform.position, this.transform.position + new Vector3(0, 1000, 0));
 
-		GameObject death = GameObject.Instantiate(this.deathEffect) as GameObject;
+		GameObject death = GameObject.Instantiate(this.deathEffect);
 
 		death.transform.position = this.transform.position;
 

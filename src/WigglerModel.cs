@@ -2,12 +2,6 @@ using UnityEngine;
 
 public class WigglerModel : MonoBehaviour
 {
-
-	public WigglerModel ()
-	{
-
-	}
-
 	/// <summary>
 	/// An animation event on the model child that fires the shot on the parent Wiggler.
 	/// </summary>
