@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules that the jobs rest on.
+// The rules that the gameplay rests on.
 public class RuleTests
 {
 	[Fact]

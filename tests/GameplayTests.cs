@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, numbered as there.
-public class JobTests
+// One test for each thing the game does, in the scenes as the example builds them.
+public class GameplayTests
 {
 	[Fact]
-	public void Job01_TitlePicksKeyboardOrPadAndLoadsIntro()
+	public void TitlePicksKeyboardOrPadAndLoadsIntro()
 	{
 		World.Load("Title");
 		Assert.True(World.Sound("music_00titlecard").isPlaying);
@@ -26,7 +26,7 @@ public class JobTests
 	[Theory]
 	[InlineData("IntroSequence", "music_01intro", "intro", 2f)]
 	[InlineData("OutroSequence", "music_07credits", "credits", 5f)]
-	public void Job02_03_SlideshowChangesEveryHalfSecondHoldsTheLastThenLoadsSandbox(string scene, string music, string images, float lastHold)
+	public void SlideshowChangesEveryHalfSecondHoldsTheLastThenLoadsSandbox(string scene, string music, string images, float lastHold)
 	{
 		World.Load(scene);
 		Assert.True(World.Sound(music).isPlaying);
@@ -49,7 +49,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_OneTrackAtATimeOneShotsSurviveLoadsAndUnknownNamesThrow()
+	public void OneTrackAtATimeOneShotsSurviveLoadsAndUnknownNamesThrow()
 	{
 		World.Load("Level2");
 		SoundManager sound = SoundManager.instance;
@@ -69,7 +69,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_PrincessRunsFacesStandsJumpsAndSlidesDownAWall()
+	public void PrincessRunsFacesStandsJumpsAndSlidesDownAWall()
 	{
 		GameObject player = World.Load("Sandbox");
 		CharacterController2D body = player.GetComponent<CharacterController2D>();
@@ -95,7 +95,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_DashIsFasterLevelAndOncePerAirtime()
+	public void DashIsFasterLevelAndOncePerAirtime()
 	{
 		GameObject player = World.Load("Sandbox");
 		CharacterController2D body = player.GetComponent<CharacterController2D>();
@@ -116,7 +116,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_CombosReachTheAnimatorStrikesLaunchAndALandingDownstrikeQuakes()
+	public void CombosReachTheAnimatorStrikesLaunchAndALandingDownstrikeQuakes()
 	{
 		GameObject player = World.Load("Sandbox");
 		World.Run(1, KeyCode.A);
@@ -155,7 +155,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_BlockStopsDamageAndTheStickRollsForwardOrBackward()
+	public void BlockStopsDamageAndTheStickRollsForwardOrBackward()
 	{
 		GameObject player = World.Load("Sandbox");
 		CharacterController2D body = player.GetComponent<CharacterController2D>();
@@ -177,7 +177,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_ShieldPunchSendsAFireballFromHerFrontTheWaySheFaces()
+	public void ShieldPunchSendsAFireballFromHerFrontTheWaySheFaces()
 	{
 		GameObject player = World.Load("Sandbox");
 		player.GetComponent<Princess>().canShootFire = true;
@@ -195,7 +195,7 @@ public class JobTests
 	[Theory]
 	[InlineData(KeyCode.E, "Energize", "OnEnergizeBegin", "OnEnergizeEnd")]
 	[InlineData(KeyCode.R, "SwordRaise", "OnSwordRaised", "OnSwordRaiseFinished")]
-	public void Job10_TheEnergizeEffectRisesAThousandAndIsDestroyed(KeyCode key, string state, string begin, string end)
+	public void TheEnergizeEffectRisesAThousandAndIsDestroyed(KeyCode key, string state, string begin, string end)
 	{
 		GameObject player = World.Load("Sandbox");
 		World.Run(1, key);
@@ -211,7 +211,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_HitsCostHealthShowOnTheSliderKnockBackAndDeathReloads()
+	public void HitsCostHealthShowOnTheSliderKnockBackAndDeathReloads()
 	{
 		World.Load("Sandbox");
 		World.Run(1, KeyCode.P);
@@ -234,7 +234,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_PickupsGrantWithinTheirRangeAndVanish()
+	public void PickupsGrantWithinTheirRangeAndVanish()
 	{
 		GameObject player = World.Load("Sandbox");
 		Princess princess = player.GetComponent<Princess>();
@@ -252,7 +252,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_SpiderIdlesPatrolsAHundredEachWayAndHitsANearPlayer()
+	public void SpiderIdlesPatrolsAHundredEachWayAndHitsANearPlayer()
 	{
 		GameObject player = World.Load("Sandbox");
 		GameObject spider = GameObject.Find("Spider");
@@ -279,7 +279,7 @@ public class JobTests
 	[Theory]
 	[InlineData("Spider")]
 	[InlineData("Wiggler")]
-	public void Job13_14_KillGrowsThenShrinksAndDestroys(string name)
+	public void KillGrowsThenShrinksAndDestroys(string name)
 	{
 		World.Load("Sandbox");
 		GameObject enemy = GameObject.Find(name);
@@ -294,7 +294,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_WigglerAttacksAtRandomAndShootsFromItsHeadToItsSideAndUp()
+	public void WigglerAttacksAtRandomAndShootsFromItsHeadToItsSideAndUp()
 	{
 		World.Load("Sandbox");
 		GameObject wiggler = GameObject.Find("Wiggler");
@@ -309,7 +309,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_JoinsFillTheFourSpawnPointsAndAFifthIsIgnored()
+	public void JoinsFillTheFourSpawnPointsAndAFifthIsIgnored()
 	{
 		World.Load("Sandbox", World.pad);
 		MultiplayerJoinListener join = GameObject.Find("Join").GetComponent<MultiplayerJoinListener>();
@@ -331,7 +331,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_PassingTheLevelEndLoadsLevel2()
+	public void PassingTheLevelEndLoadsLevel2()
 	{
 		GameObject player = World.Load("Sandbox");
 		Assert.True(World.Sound("music_03-01desert").isPlaying);
@@ -345,7 +345,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_LightningBoltsAreJitteredSegmentsThatFlickerAndExpire()
+	public void LightningBoltsAreJitteredSegmentsThatFlickerAndExpire()
 	{
 		World.Load("Sandbox");
 		FXGenerator.generator.GenerateLightning(new Vector3(0, 0), new Vector3(100, 0));
@@ -368,7 +368,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job18_ALayerMovesScrollRateTimesTheCamerasMove()
+	public void ALayerMovesScrollRateTimesTheCamerasMove()
 	{
 		GameObject player = World.Load("Sandbox");
 		Transform layer = GameObject.Find("Background").transform;
@@ -379,7 +379,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job19_TheHandWavesInOneChainAtATimeAndStopsWhenDestroyed()
+	public void TheHandWavesInOneChainAtATimeAndStopsWhenDestroyed()
 	{
 		World.Load("Sandbox");
 		GameObject hand = GameObject.Find("Hand");
